@@ -13,7 +13,6 @@ public class GameplayTests : HostTest
 		void ShotUp () => got.Add ("ShotUp");
 		void AimDown () => got.Add ("AimDown");
 		void OnZoom () => got.Add ("OnZoom");
-		void OnChangeWeapon () => got.Add ("OnChangeWeapon");
 	}
 
 	GameManager game;
