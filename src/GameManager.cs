@@ -441,8 +441,9 @@ public class GameManager : MonoBehaviour
 		myTouchController.gameObject.SetActive (false);
 		GlobalInfo.MainGameInfo.pauseFlag = true;
 		pausePanel.SetActive (true);
-		// Time is frozen after 0.5 s. Until then, only pauseFlag holds the game.
-		StartCoroutine (ActionDelay (0.5f));
+		// Time is frozen after 0.5 s. Until then, only pauseFlag holds the game. Started by name so
+		// that leaving the pause first can stop it.
+		StartCoroutine ("ActionDelay", 0.5f);
 	}
 
 	IEnumerator ActionDelay (float val)
@@ -458,6 +459,7 @@ public class GameManager : MonoBehaviour
 			mainUIPanel.SetActive (true);
 		}
 		// Time is restored first so that ReverseActionDelay's wait can elapse.
+		StopCoroutine ("ActionDelay");
 		Time.timeScale = 1;
 		miniMap.SetActive (true);
 		myTouchController.gameObject.SetActive (true);
@@ -475,6 +477,7 @@ public class GameManager : MonoBehaviour
 
 	public void OnMainMenuButtonPressed ()
 	{
+		StopCoroutine ("ActionDelay");
 		buttonSound.PlayOneShot (tapClip);
 		StartCoroutine (MainMenuDelay ());
 	}
@@ -512,6 +515,7 @@ public class GameManager : MonoBehaviour
 
 	public void OnReplayButtonPressed ()
 	{
+		StopCoroutine ("ActionDelay");
 		Time.timeScale = 1f;
 		buttonSound.PlayOneShot (tapClip);
 		StartCoroutine (ReplayDelay ());

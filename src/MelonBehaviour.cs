@@ -13,7 +13,7 @@ public class MelonBehaviour : MonoBehaviour
 	{
 		if (!GlobalInfo.MainGameInfo.pauseFlag) {
 			// Each frame, the object drifts at a new random speed while the game is unpaused.
-			transform.Translate (-transform.forward * Time.deltaTime * Random.Range (0.1f, 0.3f));
+			transform.Translate (-transform.forward * Time.deltaTime * Random.Range (0.1f, 0.3f), Space.World);
 		}
 	}
 

@@ -116,6 +116,8 @@ namespace UnityEngine
 
 		public void Translate (Vector3 translation) => position = position + translation;
 
+		public void Translate (Vector3 translation, Space relativeTo) => Translate (translation);
+
 		public IEnumerator GetEnumerator () => children.ToList ().GetEnumerator ();
 	}
 
@@ -137,6 +139,8 @@ namespace UnityEngine
 		public void StartCoroutine (IEnumerator routine) => StartCoroutine (routine, null);
 
 		public void StartCoroutine (string methodName) => StartCoroutine ((IEnumerator)Call (methodName), methodName);
+
+		public void StartCoroutine (string methodName, object value) => StartCoroutine ((IEnumerator)GetType ().GetMethod (methodName, AnyAccess).Invoke (this, new [] { value }), methodName);
 
 		void StartCoroutine (IEnumerator body, string name)
 		{
@@ -180,6 +184,12 @@ namespace UnityEngine
 		/// <summary>The frame's time: Engine.FrameTime times timeScale.</summary>
 		public static float deltaTime { get; internal set; }
 		public static float timeScale = 1f;
+	}
+
+	public enum Space
+	{
+		World,
+		Self
 	}
 
 	public enum KeyCode

@@ -231,6 +231,8 @@ public class GameplayTests : HostTest
 		Assert.True (game.miniMap.activeSelf && game.mainPlayer.gameObject.activeSelf && game.myTouchController.gameObject.activeSelf);
 		Assert.False (MainGameInfo.pauseFlag);
 		Assert.Equal (1f, Time.timeScale);
+		Run ("key Escape", "wait 0.2", "key Escape", "wait 0.5");
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	[Theory]
