@@ -458,8 +458,8 @@ public class GameManager : MonoBehaviour
 		if (MainGameInfo.currentMission == 7) {
 			mainUIPanel.SetActive (true);
 		}
-		// Time is restored first so that ReverseActionDelay's wait can elapse.
 		StopCoroutine ("ActionDelay");
+		// Time is restored first so that ReverseActionDelay's wait can elapse.
 		Time.timeScale = 1;
 		miniMap.SetActive (true);
 		myTouchController.gameObject.SetActive (true);
