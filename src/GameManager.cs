@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour
 	public Text white_Eagle_BulletCountLabel;
 	public Text sniper_BulletCountLabel;
 	private int white_Eagle_Count = 12;
-	private int sniper_Rilfe_Count = 20;
+	private int sniper_Rifle_Count = 20;
 	private int bazooka_Count = 2;
 	bool switchingFlag;
 	float switchingTimeCounter;
@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour
 		// These replace the field initializers, and the mission cases below may override them
 		// again.
 		white_Eagle_Count = 30;
-		sniper_Rilfe_Count = 30;
+		sniper_Rifle_Count = 30;
 		bazooka_Count = 2;
 	
 		// A mission outside 0-10 hits default, which leaves gameTime and currentBulletCount
@@ -119,7 +119,7 @@ public class GameManager : MonoBehaviour
 			break;
 		case 5:
 			white_Eagle_Count = 32;
-			sniper_Rilfe_Count = 12;
+			sniper_Rifle_Count = 12;
 			GlobalInfo.MainGameInfo.gameTime = 999;
 			GlobalInfo.MainGameInfo.currentBulletCount = 999;
 			levelMemebers [MainGameInfo.currentMission].SetActive (true);
@@ -127,7 +127,7 @@ public class GameManager : MonoBehaviour
 		case 6:
 			// Only missions 6-10 set an enemy total; for the others it stays 0.
 			level_Enemy_Count = 40;
-			sniper_Rilfe_Count = 20;
+			sniper_Rifle_Count = 20;
 			actionCamera.SetActive (true);
 			GlobalInfo.MainGameInfo.gameTime = 240;
 			GlobalInfo.MainGameInfo.currentBulletCount = 999;
@@ -174,7 +174,7 @@ public class GameManager : MonoBehaviour
 		if (MainGameInfo.currentMission == 4) {
 			sniper_BulletCountLabel.text = bazooka_Count.ToString ();
 		} else {
-			sniper_BulletCountLabel.text = sniper_Rilfe_Count.ToString ();
+			sniper_BulletCountLabel.text = sniper_Rifle_Count.ToString ();
 		}
 		white_Eagle_BulletCountLabel.text = white_Eagle_Count.ToString ();
 
@@ -274,7 +274,7 @@ public class GameManager : MonoBehaviour
 		if (MainGameInfo.currentMission == 4) {
 			sniper_BulletCountLabel.text = bazooka_Count.ToString ();
 		} else {
-			sniper_BulletCountLabel.text = sniper_Rilfe_Count.ToString ();
+			sniper_BulletCountLabel.text = sniper_Rifle_Count.ToString ();
 		}
 		white_Eagle_BulletCountLabel.text = white_Eagle_Count.ToString ();
 	
@@ -295,8 +295,8 @@ public class GameManager : MonoBehaviour
 				bazooka_Count--;
 				bazooka_Count = Mathf.Clamp (bazooka_Count, 0, 10);
 			} else {
-				sniper_Rilfe_Count--;
-				sniper_Rilfe_Count = Mathf.Clamp (sniper_Rilfe_Count, 0, 100);
+				sniper_Rifle_Count--;
+				sniper_Rifle_Count = Mathf.Clamp (sniper_Rifle_Count, 0, 100);
 			}
 		}
 	}
@@ -399,7 +399,7 @@ public class GameManager : MonoBehaviour
 					StartCoroutine (LevelFailAction ());
 					return;
 				}
-			} else if (sniper_Rilfe_Count == 0) {
+			} else if (sniper_Rifle_Count == 0) {
 				GlobalInfo.MainGameInfo.levelFailFlag = true;
 				mainUIPanel.SetActive (false);
 				myTouchController.gameObject.SetActive (false);
@@ -633,7 +633,7 @@ public class GameManager : MonoBehaviour
 					return;
 				}
 			} else {
-				if (GlobalInfo.MainGameInfo.currentWeaponType == GlobalInfo.WeaponType.Aoc && sniper_Rilfe_Count == 0) {
+				if (GlobalInfo.MainGameInfo.currentWeaponType == GlobalInfo.WeaponType.Aoc && sniper_Rifle_Count == 0) {
 					return;
 				}
 			}
@@ -655,7 +655,7 @@ public class GameManager : MonoBehaviour
 				return;
 			}
 		} else {
-			if (GlobalInfo.MainGameInfo.currentWeaponType == GlobalInfo.WeaponType.Aoc && sniper_Rilfe_Count == 0) {
+			if (GlobalInfo.MainGameInfo.currentWeaponType == GlobalInfo.WeaponType.Aoc && sniper_Rifle_Count == 0) {
 				return;
 			}
 		}
