@@ -488,8 +488,7 @@ public class GameManager : MonoBehaviour
 		Time.timeScale = 1f;
 		yield return new WaitForSeconds (0.5f);
 		// GetInt returns 0 when the key is missing. Only a higher mission index is stored.
-		int temp = PlayerPrefs.GetInt ("MaxLevels");
-		if (GlobalInfo.MainGameInfo.currentMission > temp) {
+		if (GlobalInfo.MainGameInfo.currentMission > PlayerPrefs.GetInt ("MaxLevels")) {
 			PlayerPrefs.SetInt ("MaxLevels", GlobalInfo.MainGameInfo.currentMission);
 		}
 		Application.LoadLevel (1);
@@ -505,8 +504,7 @@ public class GameManager : MonoBehaviour
 	IEnumerator NextDelay ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		int temp = PlayerPrefs.GetInt ("MaxLevels");
-		if (GlobalInfo.MainGameInfo.currentMission > temp) {
+		if (GlobalInfo.MainGameInfo.currentMission > PlayerPrefs.GetInt ("MaxLevels")) {
 			PlayerPrefs.SetInt ("MaxLevels", GlobalInfo.MainGameInfo.currentMission);
 		}
 		// This reloads the gameplay scene, and Awake reads the already advanced currentMission.
@@ -524,8 +522,7 @@ public class GameManager : MonoBehaviour
 	IEnumerator ReplayDelay ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		int temp = PlayerPrefs.GetInt ("MaxLevels");
-		if (GlobalInfo.MainGameInfo.currentMission > temp) {
+		if (GlobalInfo.MainGameInfo.currentMission > PlayerPrefs.GetInt ("MaxLevels")) {
 			PlayerPrefs.SetInt ("MaxLevels", GlobalInfo.MainGameInfo.currentMission);
 		}
 		// missionSuccess means the index was already advanced on clear. Stepping back replays the
