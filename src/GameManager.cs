@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
 	private bool missionSuccess;
 	private int level_Enemy_Count;
 	private bool briefFinishedFlag;
-	private bool briefingFlag;
+	private bool briefingSkippedFlag;
 	public Transform[] initPos;
 	public float touchInterpolation;
 	public GameObject[] levelMemebers;
@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
 		GlobalInfo.MainGameInfo.killedNumber = 0;
 
 		briefFinishedFlag = false;
-		briefingFlag = false;
+		briefingSkippedFlag = false;
 
 		// initPos, levelMemebers, cameraBezier, missionBriefingPanels and briefSounds are all
 		// indexed by currentMission, so each needs an entry for every mission that can be loaded.
@@ -191,7 +191,7 @@ public class GameManager : MonoBehaviour
 		yield return new WaitForSeconds (10f);
 		briefFinishedFlag = true;
 		// If OnSkip already ran, its setup is not repeated here.
-		if (!briefingFlag) {
+		if (!briefingSkippedFlag) {
 			mainCanvas.SetActive (true);
 			cameraBezier [MainGameInfo.currentMission].SetActive (false);
 			missionBriefingPanels [MainGameInfo.currentMission].SetActive (false);
@@ -567,14 +567,14 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Does the same setup as the end of MissionBriefing, and sets briefingFlag so that setup is
+	/// Does the same setup as the end of MissionBriefing, and sets briefingSkippedFlag so that setup is
 	/// not repeated.
 	/// </summary>
 	public void OnSkip ()
 	{
 		briefFinishedFlag = true;
 		StopCoroutine ("MissionBriefing");
-		briefingFlag = true;
+		briefingSkippedFlag = true;
 		mainCanvas.SetActive (true);
 		mainPlayer.gameObject.SetActive (true);
 		cameraBezier [MainGameInfo.currentMission].SetActive (false);
